@@ -1,0 +1,34 @@
+using System.Configuration;
+using System.Xml;
+
+namespace Microsoft.IXTAVIO.Samples.WebServices.WSAdminConfigHandlers
+{
+public class DisabledServicesSectionHandler : IConfigurationSectionHandler
+{
+	public DisabledServicesSectionHandler()
+	{
+	}
+	
+	public object Create(object parent, object input, XmlNode node)
+	{
+		string[] findServices = null;
+
+		// Obtain parameters from node
+		int serviceCnt = node.ChildNodes.Count;
+
+		// With no child entries the array stays null, so callers receive null rather than an empty
+		// array.
+		if (serviceCnt != 0)
+		{
+			findServices = new string[serviceCnt] ;
+
+			// Each entry's name fills the slot matching its position.
+			for (int i = 0; i < serviceCnt; i++)
+				findServices[i] = ((XmlAttribute) node.ChildNodes[i].Attributes["name"]).Value;
+		}
+		
+		return findServices;
+	}
+}
+
+}
