@@ -38,9 +38,9 @@ namespace Microsoft.IXTAVIO.Samples.WebServices.WSAdminTool
       Uri u = app.Request.Url;
       string path = app.Context.Request.PhysicalPath;
 
-      // Only the last backslash is used, so the file name is compared without any folder, and the
-      // web.config read is the one beside the requested file, not the application root's.
-      int nLastSlash = path.LastIndexOf("\\");
+      // Only the last directory separator is used, so the file name is compared without any folder,
+      // and the web.config read is the one beside the requested file, not the application root's.
+      int nLastSlash = path.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
       
       string appName = path.Substring(nLastSlash+1);
       path = path.Substring(0,nLastSlash);

@@ -1,0 +1,142 @@
+using System;
+using System.IO;
+using System.Threading;
+using System.Web;
+using System.Web.Hosting;
+using Xunit;
+
+// IIS_METABASE is one for the whole process.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace WSAdminTool.Tests
+{
+	// A temp folder with a metabase, named through IIS_METABASE, of one web site: ROOT is site/, which
+	// holds A.asmx and B.asmx; its virtual directory Tool is tool/, holding the plain directory Scripts.
+	public class TestSite : IDisposable
+	{
+		public readonly string Folder;
+
+		public TestSite()
+		{
+			Folder = Path.Combine(Path.GetTempPath(), "wsadmin-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(Path.Combine(Folder, "site"));
+			File.WriteAllText(Path.Combine(Folder, "MetaBase.xml"), "<MBProperty>"
+				+ "<IIsWebService Location='/LM/W3SVC' />"
+				+ "<IIsWebServer Location='/LM/W3SVC/1' ServerComment='Test Site' ServerBindings=':80:' />"
+				+ "<IIsWebVirtualDir Location='/LM/W3SVC/1/ROOT' Path='site' />"
+				+ "<IIsWebVirtualDir Location='/LM/W3SVC/1/ROOT/Tool' Path='tool' />"
+				+ "<IIsWebDirectory Location='/LM/W3SVC/1/ROOT/Tool/Scripts' />"
+				+ "</MBProperty>");
+			Environment.SetEnvironmentVariable("IIS_METABASE", Path.Combine(Folder, "MetaBase.xml"));
+			foreach (string name in new string[] { "A", "B" })
+				File.WriteAllText(Path.Combine(Folder, "site", name + ".asmx"),
+					"<%@ WebService Language=\"C#\" Class=\"" + name + "\" %>\n"
+					+ "public class " + name + " : System.Web.Services.WebService {\n"
+					+ "[System.Web.Services.WebMethod] public string Name() { return \"" + name + "\"; } }\n");
+		}
+
+		public string PathOf(string name)
+		{
+			return System.IO.Path.Combine(Folder, name);
+		}
+
+		// Copies the tool's web root into tool/ and starts ASP.NET on it.
+		public AspNetHost StartTool()
+		{
+			string source = AppDomain.CurrentDomain.BaseDirectory;
+			while (!Directory.Exists(System.IO.Path.Combine(source, "004_WSAdminTool")))
+				source = System.IO.Path.GetDirectoryName(source.TrimEnd('/'));
+			Copy(System.IO.Path.Combine(source, "004_WSAdminTool", "src"), PathOf("tool"));
+			return AspNetHost.Start(PathOf("tool"));
+		}
+
+		private static void Copy(string from, string to)
+		{
+			Directory.CreateDirectory(to);
+			foreach (string file in Directory.GetFiles(from))
+				File.Copy(file, System.IO.Path.Combine(to, System.IO.Path.GetFileName(file)));
+			foreach (string folder in Directory.GetDirectories(from))
+				Copy(folder, System.IO.Path.Combine(to, System.IO.Path.GetFileName(folder)));
+		}
+
+		public void Dispose()
+		{
+			Directory.Delete(Folder, true);
+		}
+	}
+
+	// Runs requests through ASP.NET in an application domain of its own over a web root, whose bin/
+	// gets this assembly.
+	public class AspNetHost : MarshalByRefObject
+	{
+		public static AspNetHost Start(string webRoot)
+		{
+			string assembly = typeof(AspNetHost).Assembly.Location;
+			Directory.CreateDirectory(System.IO.Path.Combine(webRoot, "bin"));
+			File.Copy(assembly, System.IO.Path.Combine(webRoot, "bin", System.IO.Path.GetFileName(assembly)), true);
+			return (AspNetHost)ApplicationHost.CreateApplicationHost(typeof(AspNetHost), "/", webRoot);
+		}
+
+		// The status code and the body of a GET, or of a POST of the url-encoded form when there is one.
+		public string[] Run(string page, string query, string form)
+		{
+			StringWriter body = new StringWriter();
+			Request request = new Request(page, query, form, body);
+			HttpRuntime.ProcessRequest(request);
+			request.Ended.WaitOne();
+			return new string[] { request.Status.ToString(), body.ToString() };
+		}
+
+		public override object InitializeLifetimeService()
+		{
+			return null;
+		}
+
+		private class Request : SimpleWorkerRequest
+		{
+			private byte[] form;
+			public int Status = 200;
+			public ManualResetEvent Ended = new ManualResetEvent(false);
+
+			public Request(string page, string query, string form, TextWriter output) : base(page, query, output)
+			{
+				this.form = form == null ? null : System.Text.Encoding.ASCII.GetBytes(form);
+			}
+
+			public override string GetHttpVerbName()
+			{
+				return form == null ? "GET" : "POST";
+			}
+
+			public override byte[] GetPreloadedEntityBody()
+			{
+				return form;
+			}
+
+			public override bool IsEntireEntityBodyIsPreloaded()
+			{
+				return form != null;
+			}
+
+			public override string GetKnownRequestHeader(int index)
+			{
+				if (form != null && index == HeaderContentType)
+					return "application/x-www-form-urlencoded";
+				if (form != null && index == HeaderContentLength)
+					return form.Length.ToString();
+				return base.GetKnownRequestHeader(index);
+			}
+
+			public override void SendStatus(int statusCode, string statusDescription)
+			{
+				Status = statusCode;
+			}
+
+			public override void EndOfRequest()
+			{
+				base.EndOfRequest();
+				Ended.Set();
+			}
+		}
+	}
+}
