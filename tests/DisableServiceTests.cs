@@ -16,11 +16,7 @@ namespace WSAdminTool.Tests
 				Directory.CreateDirectory(site.PathOf("site/bin"));
 				foreach (System.Type type in new System.Type[] { typeof(DisableService), typeof(DisabledServicesSectionHandler) })
 					File.Copy(type.Assembly.Location, site.PathOf("site/bin/" + Path.GetFileName(type.Assembly.Location)));
-				File.WriteAllText(site.PathOf("site/web.config"), "<configuration><configSections><sectionGroup name='system.web'>"
-					+ "<section name='disabledServices' type='" + typeof(DisabledServicesSectionHandler).FullName + ", WSAdminConfigHandlers' />"
-					+ "</sectionGroup></configSections><system.web><httpModules>"
-					+ "<add name='DisabledModule' type='" + typeof(DisableService).FullName + ", DisableService' />"
-					+ "</httpModules><disabledServices><add name='b.ASMX' /></disabledServices></system.web></configuration>");
+				site.DisableInConfig("b.ASMX");
 				AspNetHost host = AspNetHost.Start(site.PathOf("site"));
 
 				Assert.Equal("404", host.Run("B.asmx", "", null)[0]);

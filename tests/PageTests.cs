@@ -30,11 +30,7 @@ namespace WSAdminTool.Tests
 		{
 			using (TestSite site = new TestSite())
 			{
-				File.WriteAllText(site.PathOf("site/web.config"), "<configuration><configSections><sectionGroup name='system.web'>"
-					+ "<section name='disabledServices' type='Microsoft.IXTAVIO.Samples.WebServices.WSAdminConfigHandlers.DisabledServicesSectionHandler, WSAdminConfigHandlers' />"
-					+ "</sectionGroup></configSections><system.web><httpModules>"
-					+ "<add name='DisabledModule' type='Microsoft.IXTAVIO.Samples.WebServices.WSAdminTool.DisableService, DisableService' />"
-					+ "</httpModules><disabledServices><add name='b.ASMX' /></disabledServices></system.web></configuration>");
+				site.DisableInConfig("b.ASMX");
 
 				string page = site.StartTool().Run("WebServicesList.aspx", Root, null)[1];
 

@@ -43,7 +43,7 @@ namespace System.DirectoryServices
 			get
 			{
 				Node();
-				return new DirectoryEntry(path.Substring(0, path.TrimEnd('/').LastIndexOf('/')));
+				return new DirectoryEntry(path.Substring(0, path.LastIndexOf('/')));
 			}
 		}
 
@@ -53,15 +53,14 @@ namespace System.DirectoryServices
 			get
 			{
 				XmlElement node = Node();
-				string location = node.GetAttribute("Location").TrimEnd('/') + "/";
+				string location = node.GetAttribute("Location") + "/";
 				List<DirectoryEntry> children = new List<DirectoryEntry>();
 				foreach (XmlElement child in node.OwnerDocument.DocumentElement.SelectNodes("*[@Location]"))
 				{
 					string childLocation = child.GetAttribute("Location");
 					if (childLocation.StartsWith(location, StringComparison.OrdinalIgnoreCase)
-						&& childLocation.Length > location.Length
 						&& childLocation.IndexOf('/', location.Length) < 0)
-						children.Add(new DirectoryEntry(path.TrimEnd('/') + "/" + childLocation.Substring(location.Length)));
+						children.Add(new DirectoryEntry(path + "/" + childLocation.Substring(location.Length)));
 				}
 				return children;
 			}
@@ -81,13 +80,12 @@ namespace System.DirectoryServices
 			if (String.Compare(server, "localhost", true) != 0 && String.Compare(server, Environment.MachineName, true) != 0)
 				throw new COMException("The RPC server is unavailable.", unchecked((int)0x800706BA));
 
-			string location = ("/LM/" + (parts.Length > 3 ? parts[3] : "")).TrimEnd('/');
-			string file = Environment.GetEnvironmentVariable("IIS_METABASE");
+			string location = "/LM" + (parts.Length > 3 ? "/" + parts[3] : "");
 			XmlDocument metabase = new XmlDocument();
-			metabase.Load(file);
+			metabase.Load(Environment.GetEnvironmentVariable("IIS_METABASE"));
 			foreach (XmlElement node in metabase.DocumentElement.SelectNodes("*[@Location]"))
 			{
-				if (String.Compare(node.GetAttribute("Location").TrimEnd('/'), location, true) == 0)
+				if (String.Compare(node.GetAttribute("Location"), location, true) == 0)
 					return node;
 			}
 			throw new COMException("The system cannot find the path specified.", unchecked((int)0x80070003));
