@@ -19,17 +19,17 @@ namespace WSAdminTool.Tests
 		public TestSite()
 		{
 			Folder = Path.Combine(Path.GetTempPath(), "wsadmin-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(Path.Combine(Folder, "site"));
-			File.WriteAllText(Path.Combine(Folder, "MetaBase.xml"), "<MBProperty>"
+			Directory.CreateDirectory(PathOf("site"));
+			File.WriteAllText(PathOf("MetaBase.xml"), "<MBProperty>"
 				+ "<IIsWebService Location='/LM/W3SVC' />"
 				+ "<IIsWebServer Location='/LM/W3SVC/1' ServerComment='Test Site' ServerBindings=':80:' />"
 				+ "<IIsWebVirtualDir Location='/LM/W3SVC/1/ROOT' Path='site' />"
 				+ "<IIsWebVirtualDir Location='/LM/W3SVC/1/ROOT/Tool' Path='tool' />"
 				+ "<IIsWebDirectory Location='/LM/W3SVC/1/ROOT/Tool/Scripts' />"
 				+ "</MBProperty>");
-			Environment.SetEnvironmentVariable("IIS_METABASE", Path.Combine(Folder, "MetaBase.xml"));
+			Environment.SetEnvironmentVariable("IIS_METABASE", PathOf("MetaBase.xml"));
 			foreach (string name in new string[] { "A", "B" })
-				File.WriteAllText(Path.Combine(Folder, "site", name + ".asmx"),
+				File.WriteAllText(PathOf("site/" + name + ".asmx"),
 					"<%@ WebService Language=\"C#\" Class=\"" + name + "\" %>\n"
 					+ "public class " + name + " : System.Web.Services.WebService {\n"
 					+ "[System.Web.Services.WebMethod] public string Name() { return \"" + name + "\"; } }\n");
@@ -37,7 +37,7 @@ namespace WSAdminTool.Tests
 
 		public string PathOf(string name)
 		{
-			return System.IO.Path.Combine(Folder, name);
+			return Path.Combine(Folder, name);
 		}
 
 		// Writes site/web.config as the tool does to disable the named service.
@@ -54,9 +54,9 @@ namespace WSAdminTool.Tests
 		public AspNetHost StartTool()
 		{
 			string source = AppDomain.CurrentDomain.BaseDirectory;
-			while (!Directory.Exists(System.IO.Path.Combine(source, "004_WSAdminTool")))
-				source = System.IO.Path.GetDirectoryName(source.TrimEnd('/'));
-			Copy(System.IO.Path.Combine(source, "004_WSAdminTool", "src"), PathOf("tool"));
+			while (!Directory.Exists(Path.Combine(source, "004_WSAdminTool")))
+				source = Path.GetDirectoryName(source.TrimEnd('/'));
+			Copy(Path.Combine(source, "004_WSAdminTool", "src"), PathOf("tool"));
 			return AspNetHost.Start(PathOf("tool"));
 		}
 
@@ -64,9 +64,9 @@ namespace WSAdminTool.Tests
 		{
 			Directory.CreateDirectory(to);
 			foreach (string file in Directory.GetFiles(from))
-				File.Copy(file, System.IO.Path.Combine(to, System.IO.Path.GetFileName(file)));
+				File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
 			foreach (string folder in Directory.GetDirectories(from))
-				Copy(folder, System.IO.Path.Combine(to, System.IO.Path.GetFileName(folder)));
+				Copy(folder, Path.Combine(to, Path.GetFileName(folder)));
 		}
 
 		public void Dispose()
@@ -82,8 +82,8 @@ namespace WSAdminTool.Tests
 		public static AspNetHost Start(string webRoot)
 		{
 			string assembly = typeof(AspNetHost).Assembly.Location;
-			Directory.CreateDirectory(System.IO.Path.Combine(webRoot, "bin"));
-			File.Copy(assembly, System.IO.Path.Combine(webRoot, "bin", System.IO.Path.GetFileName(assembly)), true);
+			Directory.CreateDirectory(Path.Combine(webRoot, "bin"));
+			File.Copy(assembly, Path.Combine(webRoot, "bin", Path.GetFileName(assembly)), true);
 			return (AspNetHost)ApplicationHost.CreateApplicationHost(typeof(AspNetHost), "/", webRoot);
 		}
 
