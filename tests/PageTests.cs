@@ -32,9 +32,9 @@ namespace WSAdminTool.Tests
 			{
 				site.DisableInConfig("b.ASMX");
 
-				string page = site.StartTool().Run("WebServicesList.aspx", Root, null)[1];
+				string page = site.StartTool().Run("WebServicesList.aspx", "vDirpath=IIS://localhost/W3svc/1/Root&root=R%26D%20Site", null)[1];
 
-				Assert.Contains("<span id=\"path\">Test Site</span>", page);
+				Assert.Contains("<span id=\"path\">R&amp;D Site</span>", page);
 				Assert.Equal("Enabled", Status(page, "A.asmx"));
 				Assert.Equal("Disabled", Status(page, "B.asmx"));
 			}

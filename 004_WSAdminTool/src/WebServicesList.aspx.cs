@@ -68,7 +68,7 @@ namespace WSAdminTool
 					//Get the list of Web Services in the form of a DataTable
 					dt = wsList.GetASMXFilesFromPath (vDirPath);
 										
-					path.Text = siteName + GetRelativePath (vDirPath);
+					path.Text = Server.HtmlEncode (siteName + GetRelativePath (vDirPath));
 					if (dt != null)
 					{
 						//Bind the returned DataTable with the Grid
