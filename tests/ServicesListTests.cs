@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.IO;
 using Microsoft.IXTAVIO.Samples.WebServices.WSAdmin;
 using Xunit;
 
@@ -33,6 +34,24 @@ namespace WSAdminTool.Tests
 				Assert.Equal(site.PathOf("tool") + "\\Scripts", vdirs[2]["path"]);
 				Assert.Equal("IIS://localhost/W3svc/1/Root/Tool/Scripts", vdirs[2]["vDirPath"]);
 				Assert.Equal(new DataRow[] { vdirs[2] }, vdirs[1].GetChildRows("vdir_vdir"));
+			}
+		}
+
+		[Fact]
+		public void GetServicesKeepsApartSitesOfSeveralBindings()
+		{
+			using (TestSite site = new TestSite())
+			{
+				File.WriteAllText(site.PathOf("MetaBase.xml"), "<MBProperty><IIsWebService Location='/LM/W3SVC' />"
+					+ "<IIsWebServer Location='/LM/W3SVC/1' ServerComment='One' ServerBindings=':80:&#10;:81:' />"
+					+ "<IIsWebVirtualDir Location='/LM/W3SVC/1/ROOT' Path='site' />"
+					+ "<IIsWebServer Location='/LM/W3SVC/2' ServerComment='Two' ServerBindings=':82:&#10;:83:' />"
+					+ "<IIsWebVirtualDir Location='/LM/W3SVC/2/ROOT' Path='site' /></MBProperty>");
+
+				DataSet ds = new ServicesList().GetServices("localhost");
+
+				Assert.Equal(":80: :81:", ds.Tables["WebSites"].Rows[0]["ipPortHostName"]);
+				Assert.Equal("Two", ds.Tables["VirtualDirs"].Rows[1].GetParentRow("website_vdir")["name"]);
 			}
 		}
 

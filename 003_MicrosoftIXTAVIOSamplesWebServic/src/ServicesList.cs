@@ -102,7 +102,10 @@ namespace Microsoft.IXTAVIO.Samples.WebServices.WSAdmin
 				{
 					if (website.SchemaClassName == "IIsWebServer")
 					{
-						string ipPortHostName = website.Properties["ServerBindings"].Value.ToString();
+						// A site of several bindings has them as an array, joined so that each site
+						// keeps a key of its own.
+						object serverBindings = website.Properties["ServerBindings"].Value;
+						string ipPortHostName = serverBindings is object[] ? String.Join(" ", (object[])serverBindings) : serverBindings.ToString();
 
 						//create a new row in the WebSites table with the fields
 						DataRow drWebSite = wsDataSet.Tables["WebSites"].NewRow();

@@ -101,8 +101,8 @@ namespace System.DirectoryServices
 			this.node = node;
 		}
 
-		// A property the node lacks has a null Value; a relative Path is taken from the metabase
-		// file's folder.
+		// A property the node lacks has a null Value; one of several lines has several values, which
+		// Value gives as an array, as ADSI does; a relative Path is taken from the metabase file's folder.
 		public PropertyValueCollection this[string propertyName]
 		{
 			get
@@ -114,6 +114,8 @@ namespace System.DirectoryServices
 					string folder = System.IO.Path.GetDirectoryName(new Uri(node.OwnerDocument.BaseURI).LocalPath);
 					value = System.IO.Path.GetFullPath(System.IO.Path.Combine(folder, value));
 				}
+				if (value != null && value.IndexOf('\n') >= 0)
+					return new PropertyValueCollection(value.Split('\n'));
 				return new PropertyValueCollection(value);
 			}
 		}
