@@ -30,7 +30,7 @@ namespace WSAdminTool.Tests
 		public void SectionHandlerGivesTheNamesInOrderOrNull()
 		{
 			XmlDocument config = new XmlDocument();
-			config.LoadXml("<disabledServices><add name='B.asmx' /><add name='A.asmx' /></disabledServices>");
+			config.LoadXml("<disabledServices><add name='B.asmx' /><!-- note --><add /><add name='A.asmx' /></disabledServices>");
 			DisabledServicesSectionHandler handler = new DisabledServicesSectionHandler();
 
 			Assert.Equal(new string[] { "B.asmx", "A.asmx" }, handler.Create(null, null, config.DocumentElement));

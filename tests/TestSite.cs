@@ -40,14 +40,15 @@ namespace WSAdminTool.Tests
 			return Path.Combine(Folder, name);
 		}
 
-		// Writes site/web.config as the tool does to disable the named service.
+		// Writes site/web.config as the tool does to disable the named service, behind an entry with no
+		// name that every part passes over.
 		public void DisableInConfig(string service)
 		{
 			File.WriteAllText(PathOf("site/web.config"), "<configuration><configSections><sectionGroup name='system.web'>"
 				+ "<section name='disabledServices' type='Microsoft.IXTAVIO.Samples.WebServices.WSAdminConfigHandlers.DisabledServicesSectionHandler, WSAdminConfigHandlers' />"
 				+ "</sectionGroup></configSections><system.web><httpModules>"
 				+ "<add name='DisabledModule' type='Microsoft.IXTAVIO.Samples.WebServices.WSAdminTool.DisableService, DisableService' />"
-				+ "</httpModules><disabledServices><add name='" + service + "' /></disabledServices></system.web></configuration>");
+				+ "</httpModules><disabledServices><add /><add name='" + service + "' /></disabledServices></system.web></configuration>");
 		}
 
 		// Copies the tool's web root into tool/ and starts ASP.NET on it.

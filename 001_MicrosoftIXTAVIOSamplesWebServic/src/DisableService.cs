@@ -61,12 +61,11 @@ namespace Microsoft.IXTAVIO.Samples.WebServices.WSAdminTool
         d.Load(appPath);
         
         n = d.DocumentElement;
-        nl = n.SelectNodes("system.web/disabledServices/add");
+        nl = n.SelectNodes("system.web/disabledServices/add[@name]");
         
         foreach (XmlNode x in nl)
         {
-          // The name match ignores case. An add element with no name attribute throws here, which
-          // ends the search and treats the request as enabled.
+          // The name match ignores case. An add element with no name attribute is passed over.
           if (appName.ToUpper() == (x.Attributes["name"].Value).ToUpper())
           {
             return true;

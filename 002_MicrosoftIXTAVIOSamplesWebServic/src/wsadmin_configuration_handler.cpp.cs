@@ -13,18 +13,19 @@ public class DisabledServicesSectionHandler : IConfigurationSectionHandler
 	{
 		string[] findServices = null;
 
-		// Obtain parameters from node
-		int serviceCnt = node.ChildNodes.Count;
+		// Obtain parameters from node: the elements with a name, passing over comments and the like
+		XmlNodeList services = node.SelectNodes("*[@name]");
+		int serviceCnt = services.Count;
 
-		// With no child entries the array stays null, so callers receive null rather than an empty
+		// With no named entries the array stays null, so callers receive null rather than an empty
 		// array.
 		if (serviceCnt != 0)
 		{
 			findServices = new string[serviceCnt] ;
 
-			// Each entry's name fills the slot matching its position.
+			// Each entry's name fills the slot matching its position among the named elements.
 			for (int i = 0; i < serviceCnt; i++)
-				findServices[i] = ((XmlAttribute) node.ChildNodes[i].Attributes["name"]).Value;
+				findServices[i] = ((XmlAttribute) services[i].Attributes["name"]).Value;
 		}
 		
 		return findServices;

@@ -404,7 +404,7 @@ namespace Microsoft.IXTAVIO.Samples.WebServices.WSAdmin
 				//Navigate the config file fto obtain the entries of this virtual directory
 				XmlNode configRoot = null;
 				XmlNodeList newNodeList = null;
-				string xpathNodesList = "system.web/disabledServices/add";
+				string xpathNodesList = "system.web/disabledServices/add[@name]";
 
 				if(configDoc != null)
 				{
@@ -593,7 +593,7 @@ namespace Microsoft.IXTAVIO.Samples.WebServices.WSAdmin
 						//Disable the row by adding it to the disabledServices section.
 						//Check if an entry for this ASMX file is present. If absent then 
 						//add it
-						string xPathAdd = "system.web/disabledServices/add";
+						string xPathAdd = "system.web/disabledServices/add[@name]";
 
 						XmlNode xmlRoot = configXmlDoc.DocumentElement;
 						XmlNodeList addNodes = xmlRoot.SelectNodes(xPathAdd);
@@ -626,7 +626,7 @@ namespace Microsoft.IXTAVIO.Samples.WebServices.WSAdmin
 				//can be present. this is an error case, but can still happen. remove all
 				//Get the webServiceNode
 				
-				XmlNodeList wsNodes = parentNode.SelectNodes("add");
+				XmlNodeList wsNodes = parentNode.SelectNodes("add[@name]");
 				int wsNodesCount = wsNodes.Count;
 
 				if(wsNodesCount > 0)
