@@ -6,10 +6,10 @@ set -e
 cd "$(dirname "$0")"
 dotnet build WSAdmin.slnx
 mkdir -p stubs/wwwroot/bin
-cp 001_*/bin/Debug/net48/DisableService.dll 002_*/bin/Debug/net48/WSAdminConfigHandlers.dll stubs/wwwroot/bin/
+cp Microsoft.IXTAVIO.Samples.WebServices.WSAdminTool/bin/Debug/net48/DisableService.dll Microsoft.IXTAVIO.Samples.WebServices.WSAdminConfigHandlers/bin/Debug/net48/WSAdminConfigHandlers.dll stubs/wwwroot/bin/
 export MONO_IOMAP=all IIS_METABASE="$PWD/stubs/MetaBase.xml"
 trap 'kill $(jobs -p) 2>/dev/null' EXIT
-fastcgi-mono-server4 /applications=/:"$PWD/stubs/wwwroot",/WSAdminTool:"$PWD/004_WSAdminTool/src" /socket=tcp:127.0.0.1:9000 &
+fastcgi-mono-server4 /applications=/:"$PWD/stubs/wwwroot",/WSAdminTool:"$PWD/WSAdminTool/src" /socket=tcp:127.0.0.1:9000 &
 nginx -p "$PWD/" -c stubs/nginx.conf -e stderr &
 echo "The tool is at http://127.0.0.1:8080/WSAdminTool/ (Ctrl-C stops it)"
 wait

@@ -55,9 +55,9 @@ namespace WSAdminTool.Tests
 		public AspNetHost StartTool()
 		{
 			string source = AppDomain.CurrentDomain.BaseDirectory;
-			while (!Directory.Exists(Path.Combine(source, "004_WSAdminTool")))
+			while (!Directory.Exists(Path.Combine(source, "WSAdminTool")))
 				source = Path.GetDirectoryName(source.TrimEnd('/'));
-			Copy(Path.Combine(source, "004_WSAdminTool", "src"), PathOf("tool"));
+			Copy(Path.Combine(source, "WSAdminTool", "src"), PathOf("tool"));
 			return AspNetHost.Start(PathOf("tool"));
 		}
 
