@@ -1,5 +1,4 @@
 using System;
-using Microsoft.IXTAVIO.Samples.WebServices.WSAdminTool;
 using System.Web;
 using System.Xml;
 
@@ -34,18 +33,16 @@ namespace Microsoft.IXTAVIO.Samples.WebServices.WSAdminTool
     //Parse the URL and see if it is a disabled service.
     private bool IsWebServiceDisabled(HttpApplication app)
     {
-      //This uri is a https://domain/service/service.asmx url;
-      Uri u = app.Request.Url;
       string path = app.Context.Request.PhysicalPath;
 
       // Only the last directory separator is used, so the file name is compared without any folder,
       // and the web.config read is the one beside the requested file, not the application root's.
       int nLastSlash = path.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
       
-      string appName = path.Substring(nLastSlash+1);
+      string serviceName = path.Substring(nLastSlash+1);
       path = path.Substring(0,nLastSlash);
       
-      string appPath = path + "\\web.config";
+      string configPath = path + "\\web.config";
 
       XmlDocument d = new XmlDocument();
       // With no resolver, external entities and DTD references in web.config are not fetched.
@@ -58,7 +55,7 @@ namespace Microsoft.IXTAVIO.Samples.WebServices.WSAdminTool
       
       try
       {
-        d.Load(appPath);
+        d.Load(configPath);
         
         n = d.DocumentElement;
         nl = n.SelectNodes("system.web/disabledServices/add[@name]");
@@ -66,16 +63,15 @@ namespace Microsoft.IXTAVIO.Samples.WebServices.WSAdminTool
         foreach (XmlNode x in nl)
         {
           // The name match ignores case. An add element with no name attribute is passed over.
-          if (appName.ToUpper() == (x.Attributes["name"].Value).ToUpper())
+          if (serviceName.ToUpper() == x.Attributes["name"].Value.ToUpper())
           {
             return true;
           }
         }
       }
-      catch(Exception e)
+      catch
       {
         // Any load or parse failure, such as a missing web.config, leaves the service enabled.
-        e.ToString();
       }
       return false;
     }
