@@ -11,7 +11,7 @@ public class DisabledServicesSectionHandler : IConfigurationSectionHandler
 	
 	public object Create(object parent, object input, XmlNode node)
 	{
-		string[] findServices = null;
+		string[] serviceNames = null;
 
 		// Obtain parameters from node: the elements with a name, passing over comments and the like
 		XmlNodeList services = node.SelectNodes("*[@name]");
@@ -21,14 +21,14 @@ public class DisabledServicesSectionHandler : IConfigurationSectionHandler
 		// array.
 		if (serviceCnt != 0)
 		{
-			findServices = new string[serviceCnt] ;
+			serviceNames = new string[serviceCnt] ;
 
 			// Each entry's name fills the slot matching its position among the named elements.
 			for (int i = 0; i < serviceCnt; i++)
-				findServices[i] = ((XmlAttribute) services[i].Attributes["name"]).Value;
+				serviceNames[i] = services[i].Attributes["name"].Value;
 		}
 		
-		return findServices;
+		return serviceNames;
 	}
 }
 
