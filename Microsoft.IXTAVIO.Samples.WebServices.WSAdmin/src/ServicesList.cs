@@ -127,7 +127,7 @@ namespace Microsoft.IXTAVIO.Samples.WebServices.WSAdmin
 						string rootPath = virtualDir.Properties["Path"].Value.ToString();
 						drVRoot["path"] = rootPath;
 						drVRoot["vDirPath"] = virtualDir.Path;
-						wsDataSet.Tables[1].Rows.Add(drVRoot);
+						wsDataSet.Tables["VirtualDirs"].Rows.Add(drVRoot);
 						int parentId = 0;
 						this.CheckChildren(virtualDir, ipPortHostName, parentId); 
 					}

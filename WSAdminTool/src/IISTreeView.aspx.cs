@@ -53,7 +53,7 @@ namespace WSAdminTool
 			rootNode.Nodes.Add(siteNode);
 
 			//Populates the Virtual Directory nodes under each Web Site
-			foreach (DataRow siteRow in ds.Tables[0].Rows)
+			foreach (DataRow siteRow in ds.Tables["WebSites"].Rows)
 			{
 				//The Child Node is the Virtual Directory under the Sites
 				Microsoft.Web.UI.WebControls.TreeNode virtualDirNode = new Microsoft.Web.UI.WebControls.TreeNode();
