@@ -367,10 +367,10 @@ namespace Microsoft.IXTAVIO.Samples.WebServices.WSAdmin
 			//return all ASMX files present in this directory
 			FileInfo[] webServiceFiles = dirOfvDir.GetFiles ("*.asmx");
 
-			int fileLength = webServiceFiles.Length;
+			int fileCount = webServiceFiles.Length;
 			DataTable webServices = null;
 			// When there are no .asmx files, the method returns null, not an empty table.
-			if (fileLength != 0) //directory has web service files
+			if (fileCount != 0) //directory has web service files
 			{
 				XmlDocument configDoc = null;
 				string configPath = pathOfVirtDir + @"\web.config";
@@ -414,7 +414,7 @@ namespace Microsoft.IXTAVIO.Samples.WebServices.WSAdmin
 					//Get the XmlNodeList that has all nodes matching the xpath string
 					newNodeList = configRoot.SelectNodes(xpathNodesList);
 				}
-				for(int i = 0; i < fileLength ; i++ )
+				for(int i = 0; i < fileCount ; i++ )
 				{
 					//Add a row in to the table for this ASMX file.
 					DataRow wsRow = webServices.NewRow();
@@ -750,22 +750,22 @@ namespace Microsoft.IXTAVIO.Samples.WebServices.WSAdmin
 		{
 			XmlNode xmlRoot = webConfigDoc.DocumentElement;
 			string xPath = "system.web";
-			//Get the webServiceNode
-			XmlNode webServicesNode = xmlRoot.SelectSingleNode(xPath);
+			//Get the system.web node
+			XmlNode webNode = xmlRoot.SelectSingleNode(xPath);
 			// system.web must exist already. A file without it makes this call fail.
-			XmlNode disableServicesNode = webServicesNode.SelectSingleNode("disabledServices");
+			XmlNode disableServicesNode = webNode.SelectSingleNode("disabledServices");
 			if(null == disableServicesNode) //required node is absent
 			{
 				disableServicesNode = webConfigDoc.CreateElement("disabledServices");
-				webServicesNode.AppendChild(disableServicesNode);
+				webNode.AppendChild(disableServicesNode);
 			}
 			//create a new node and add it 
 			XmlElement wsNode = webConfigDoc.CreateElement("add");
 
 			//create an attribute
-			XmlAttribute wsNames = webConfigDoc.CreateAttribute("name");
-			wsNames.Value = name;
-			wsNode.Attributes.Append(wsNames);
+			XmlAttribute wsName = webConfigDoc.CreateAttribute("name");
+			wsName.Value = name;
+			wsNode.Attributes.Append(wsName);
 			disableServicesNode.AppendChild(wsNode);
 		}
 	}
